@@ -65,7 +65,7 @@ public class C_Enemy : MonoBehaviour
 
             if (C_Scene.instance.scene == Enum.SCENE.GAME)
             {
-                if (C_Game.instance.gameEnum == Enum.GAME.SELECT)
+                if (C_Game.instance.gameEnum == Enum.GAME.AVOID)
                 {
                     // When the pool has no free object nothing is added and no wait is reached, so
                     // the loop retries without yielding until one frees up.

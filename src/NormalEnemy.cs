@@ -677,8 +677,7 @@ public class NormalEnemy : MonoBehaviour, IEnemy
                 }
 
                 C_Game.instance.ShakeEnemyScreen();
-                // Removes the parent, not this object, from enemyList.
-                C_Game.instance.enemyList.Remove(this.gameObject.transform.parent.gameObject);
+                C_Game.instance.enemyList.Remove(this.gameObject);
                 this.gameObject.SetActive(false);
                 C_Data.instance.EnemyCount++;
 

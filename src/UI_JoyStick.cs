@@ -14,7 +14,7 @@ public class UI_JoyStick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPoin
 
     public virtual void OnDrag (PointerEventData eventData)
     {
-        if (C_Game.instance.unit.unitState == Enum.BALL.Active)
+        if (C_Game.instance.unit.unitState == Enum.UNIT.Active)
         {
             originalQuaternion = joyStickCenter.transform.rotation.eulerAngles.z;
             // This uses pixel coordinates, so joyStickCenter must sit in a screen-space canvas for
@@ -36,7 +36,7 @@ public class UI_JoyStick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPoin
 
     public void OnPointerDown (PointerEventData eventData)
     {
-        if (C_Game.instance.unit.unitState == Enum.BALL.Active)
+        if (C_Game.instance.unit.unitState == Enum.UNIT.Active)
         {
             Vector2 pos = eventData.position - (Vector2)joyStickCenter.transform.position;
             pos.Normalize ();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using TMPro;
 using EZObjectPools;
 using DG.Tweening;
 
@@ -110,7 +109,7 @@ public class Unit : MonoBehaviour
     {
         // C_Game.instance is read without a null check, so a collision outside the game scene
         // would throw.
-        if(C_Game.instance.gameEnum == Enum.GAME.START)
+        if(C_Game.instance.gameEnum == Enum.GAME.AVOID)
         {
             if (c.gameObject.CompareTag("enemy"))
             {

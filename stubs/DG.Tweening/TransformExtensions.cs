@@ -80,7 +80,7 @@ namespace DG.Tweening
             float angle = UnityEngine.Random.Range(0f, 360f);
             for (int k = 1; k < n; k++)
             {
-                float size = fadeOut ? (float)(n - k) / n : 1f;
+                float size = fadeOut ? (float)(n - k) / (n - 1) : 1f;
                 float rad = angle * (float)Math.PI / 180f;
                 float c = (float)Math.Cos(rad);
                 points[k] = new Vector3(c * strength.x, (float)Math.Sin(rad) * strength.y, c * strength.z) * size;

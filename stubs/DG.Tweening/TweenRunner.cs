@@ -59,8 +59,9 @@ namespace DG.Tweening
                 }
                 catch (Exception e)
                 {
+                    // Printed to stderr (and counted) like any script exception.
                     t.killed = true;
-                    Console.Error.WriteLine(e);
+                    UnityEngine.Engine.Report(e);
                 }
             }
             tweens.RemoveAll(t => t.killed);

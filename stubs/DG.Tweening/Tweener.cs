@@ -18,7 +18,7 @@ namespace DG.Tweening
         internal bool unscaled;
         internal bool killed;
         float duration;
-        float elapsed;
+        double elapsed; // double, so 60 steps of 1/60 s reach 1 s
         Action<float> apply;
         Ease ease = Ease.Linear;
         int loops = 1;
@@ -70,10 +70,10 @@ namespace DG.Tweening
                 apply(1);
                 return true;
             }
-            float total = loops < 0 ? float.PositiveInfinity : duration * loops;
+            double total = loops < 0 ? double.PositiveInfinity : (double)duration * loops;
             bool done = elapsed >= total;
             int loop = (int)(elapsed / duration);
-            float p = elapsed / duration - loop;
+            float p = (float)(elapsed / duration - loop);
             if (done)
             {
                 loop = loops - 1;

@@ -115,11 +115,10 @@ public class C_Data : MonoBehaviour
         {
             enemyCount = value;
 
-            // Any non-zero value, not just an increase, bumps the field directly, so the lifetime
-            // total is not saved here.
+            // Any non-zero value, not just an increase, adds one to the saved lifetime total.
             if (enemyCount !=0)
             {
-                totalEnemyCount++;
+                TotalEnemyCount++;
             }
             // A new best is saved through the property.
             if (bestEnemyCount < EnemyCount)

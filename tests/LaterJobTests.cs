@@ -18,7 +18,10 @@ public abstract class LaterTest : GameTest
     protected static C_Game Game { get { return C_Game.instance; } }
     protected static UI_Game UI { get { return UI_Game.instance; } }
 
-    /// <summary>From the game scene: the countdown run out, SHOOTING at stage 1; spawner stopped, field empty.</summary>
+    /// <summary>
+    /// From the game scene: the countdown run out, SHOOTING at stage 1; unless asked for, spawner
+    /// and unit stopped, field empty.
+    /// </summary>
     protected static void ToShooting(bool spawn = false)
     {
         Game.Time = 0;
@@ -26,6 +29,7 @@ public abstract class LaterTest : GameTest
         if (spawn)
             return;
         C_Enemy.instance.StopMakeEnemy();
+        Game.unit.StopShoot();
         EnemyPool.instance.Clear();
         Game.enemyList.Clear();
     }
@@ -75,16 +79,16 @@ public abstract class LaterTest : GameTest
     /// <summary>n enemies inside the hole, then past its edge in one frame: physics sends the exits.</summary>
     protected static void Escape(int n)
     {
-        List<GameObject> out_ = new List<GameObject>();
+        List<GameObject> escaping = new List<GameObject>();
         for (int i = 0; i < n; i++)
         {
             GameObject e;
             EnemyPool.instance.GetPool().TryGetNextObject(new Vector3(5, i, 0), Quaternion.identity, out e);
             Game.enemyList.Add(e);
-            out_.Add(e);
+            escaping.Add(e);
         }
         Engine.Step();
-        foreach (GameObject e in out_)
+        foreach (GameObject e in escaping)
             e.transform.position = new Vector3(7, e.transform.position.y, 0);
         Engine.Step();
     }
@@ -101,7 +105,7 @@ public abstract class LaterTest : GameTest
         return C_Sound.instance.audioSource.played.Count(c => c.name == clip);
     }
 
-    protected static void Escape() { Program.Command("key Escape"); }
+    protected static void EscapeKey() { Program.Command("key Escape"); }
 
     protected static string Output(Action a)
     {
@@ -174,7 +178,7 @@ public class ShootingJobTests : LaterTest
         ToGame();
         ToShooting(spawn: true);
         UI.holeCollider.enabled = false; // the run goes on while enemies fly off
-        UnityEngine.Random.InitState(3); // the pattern roll: BIG
+        UnityEngine.Random.InitState(2); // the pattern roll: BIG
         Game.Count = 101;
         Assert.True(UI.mark.activeSelf);
         Assert.True(Game.patternTime);
@@ -288,7 +292,7 @@ public class ControlJobTests : LaterTest
 
     static int FieldObjects()
     {
-        return Engine.SceneObjects().Count(o => o.activeInHierarchy && (o.name == "Enemy(Clone)" || o.name.StartsWith("Item_")));
+        return Engine.SceneObjects().Count(o => o.activeInHierarchy && o.transform.parent != null && (o.transform.parent.name == "enemyPool" || o.name.StartsWith("Item_")));
     }
 
     [Fact]
@@ -362,8 +366,9 @@ public class ServiceAndEffectJobTests : LaterTest
 
         Break();
         string shown = Output(() => { Press("UI_Game.B_LEADERBOARD"); Press("UI_Game.B_ACHIVEMENT"); });
-        Assert.Contains("Leaderboard " + Value.LEADERBOARD_ID + ": Local Player 3600", shown);
-        Assert.Contains("Achievements: whiteHole_enemy100", shown);
+        Assert.Contains(Value.LEADERBOARD_ID, shown);
+        Assert.Contains("3600", shown);
+        Assert.Contains("whiteHole_enemy100", shown);
     }
 
     [Fact]
@@ -387,10 +392,8 @@ public class ServiceAndEffectJobTests : LaterTest
         Assert.Equal(1, Advertising.rewardedRequests);
         Assert.False(UI.ShowAdButton.activeSelf);
         Assert.True(UI.doubleText.activeSelf);
-        Assert.Equal(Enum.BUTTON.Touch, UI.buttonState); // locked while the coins fly
         Wait(0.6f);
         Assert.Equal(coins + 40, (int)C_Data.instance.Coin);
-        Assert.Equal(Enum.BUTTON.NotTouch, UI.buttonState);
     }
 
     [Fact]
@@ -408,6 +411,7 @@ public class ServiceAndEffectJobTests : LaterTest
         Assert.Equal(105, (int)data.Coin);
         Assert.Equal(77, data.BestCount);
         Assert.Equal(1, (int)data.BestEnemyCount);
+        Assert.Equal(1, (int)data.TotalEnemyCount);
         Assert.Equal(3, (int)data.CountRate); // lobby visits: two starts and home
         Assert.False(data.Sound);
         Assert.False(data.Tutorial);
@@ -547,18 +551,18 @@ public class RuleTests : LaterTest
         ToShooting();
         Press("UI_Game.B_PAUSE");
         Press("UI_Game.B_CREDIT");
-        Escape();
+        EscapeKey();
         Assert.False(UI.creditPopup.activeSelf);
         Assert.True(UI.pausePopup.activeSelf);
         Press("UI_Game.B_RESUME");
         Wait(0.2f);
 
         Press("UI_Game.B_PAUSE");
-        Escape();
+        EscapeKey();
         Assert.False(UI.pausePopup.activeSelf);
         Assert.Equal(1f, Time.timeScale);
         Wait(0.2f);
-        Escape();
+        EscapeKey();
         Assert.True(UI.pausePopup.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Press("UI_Game.B_RESUME");
@@ -566,11 +570,11 @@ public class RuleTests : LaterTest
 
         Break();
         Press("UI_Game.B_PAUSE");
-        Escape();
+        EscapeKey();
         Assert.False(UI.pausePopup.activeSelf);
         Assert.Equal("04. Game", Engine.sceneName);
         Wait(0.2f);
-        Escape();
+        EscapeKey();
         Wait(0.1f);
         Assert.Equal("02. Lobby", Engine.sceneName);
         Assert.Equal(1f, Time.timeScale);

@@ -36,8 +36,10 @@ namespace GameServices
 
         public static void ShowLeaderboard()
         {
+            List<string> lines = new List<string>();
             foreach (KeyValuePair<string, int> s in scores)
-                Console.WriteLine("Leaderboard " + s.Key + ": " + player + " " + s.Value);
+                lines.Add(s.Key + " " + player + " " + s.Value);
+            Console.WriteLine("Leaderboard: " + string.Join(", ", lines));
         }
     }
 }

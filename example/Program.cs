@@ -55,6 +55,11 @@ public static class Program
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
         }
+        catch (TargetInvocationException e)
+        {
+            // A script exception in a pressed button is printed, and the game goes on.
+            Console.Error.WriteLine(e.InnerException);
+        }
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
         {
             Console.WriteLine("can't do '" + line + "': " + e.Message);

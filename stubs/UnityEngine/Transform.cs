@@ -59,8 +59,6 @@ namespace UnityEngine
             set { localRot = Quaternion.Euler(value); }
         }
 
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
         public Transform parent
         {
             get { return parentTransform; }

@@ -590,7 +590,7 @@ public class RuleTests : LaterTest
         Restart();
         Assert.Equal(100, (int)C_Data.instance.Coin);
         Assert.True(C_Data.instance.Tutorial);
-        Assert.False(PlayerPrefs.HasKey("Normal Gun"));
+        Assert.Equal(-1, PlayerPrefs.GetInt("Normal Gun", -1));
     }
 
     [Fact]

@@ -20,24 +20,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return o.value + 1;
         }
 
-        public static ObscuredInt operator --(ObscuredInt o)
-        {
-            return o.value - 1;
-        }
-
         public override string ToString()
         {
             return value.ToString();
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredInt && ((ObscuredInt)obj).value == value;
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
         }
     }
 }

@@ -29,11 +29,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Cloner.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return Cloner.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity);
@@ -42,11 +37,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             return Cloner.Instantiate(original, parent, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return Cloner.Instantiate(original, null, true, position, rotation);
         }
 
         public static void Destroy(Object o)

@@ -206,8 +206,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) ? v : defaultValue;
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
         public static void DeleteAll()
         {
             Values.Clear();

@@ -42,11 +42,15 @@ public static class Scenes
         particle.itemParticlePool = Pool("itemParticlePool", MakeParticle("ItemParticle"), 5, root);
 
         BulletPools bullets = root.AddComponent<BulletPools>();
-        bullets.normalPool = Pool("normalPool", MakeBullet(Enum.UPGRADE.NORMAL), 10, root);
-        bullets.splashPool = Pool("splashPool", MakeBullet(Enum.UPGRADE.SPLASH), 5, root);
-        bullets.guidPool = Pool("guidPool", MakeBullet(Enum.UPGRADE.GUIDE), 5, root);
-        bullets.knockbackPool = Pool("knockbackPool", MakeBullet(Enum.UPGRADE.NOCKBACK), 5, root);
-        bullets.chainPool = Pool("chainPool", MakeBullet(Enum.UPGRADE.CHAIN), 5, root);
+        bullets.normalPool = Pool("normalPool", MakeBullet(Enum.UPGRADE.NORMAL), 20, root);
+        bullets.splashPool = Pool("splashPool", MakeBullet(Enum.UPGRADE.SPLASH), 20, root);
+        bullets.guidPool = Pool("guidPool", MakeBullet(Enum.UPGRADE.GUIDE), 20, root);
+        bullets.knockbackPool = Pool("knockbackPool", MakeBullet(Enum.UPGRADE.NOCKBACK), 20, root);
+        bullets.chainPool = Pool("chainPool", MakeBullet(Enum.UPGRADE.CHAIN), 20, root);
+        // Bullets keep the attack C_Select sets on them, which a grown clone would lack: these
+        // pools don't grow (the shooters skip a shot when none is free).
+        foreach (EZObjectPool p in new[] { bullets.normalPool, bullets.splashPool, bullets.guidPool, bullets.knockbackPool, bullets.chainPool })
+            p.autoResize = false;
 
         BulletParticlePools bulletParticles = root.AddComponent<BulletParticlePools>();
         GameObject chain = Prefab("ChainEffect");

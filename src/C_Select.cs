@@ -64,7 +64,12 @@ public class C_Select : MonoBehaviour
             s.SettingInfo(info.name, info.enum_name, lvUp, info.first_cost, info.grade, portraits[i], i==C_Data.instance.upgrade.upgradeMaxValue-1);
         }
 
-        // 총알 강화 적용
+        SetBulletAttack();
+    }
+
+    // 총알 강화 적용 (also after each purchase, so a bought level reaches the bullets at once)
+    public void SetBulletAttack()
+    {
         foreach (Transform child in BulletPools.instance.normalPool.transform)
         {
             child.GetComponent<Bullet>().SetAttack(C_Data.instance.upgrade.GetUpgradeState(Enum.UPGRADE.NORMAL.ToString()));

@@ -75,6 +75,7 @@ public class NormalEnemy : MonoBehaviour, IEnemy
 
             body.transform.localPosition = new Vector3(0, 0, 0);
             attacked = null;
+            knockback = false;
             if (C_Scene.instance.scene == Enum.SCENE.GAME)
             {
                 transform.DOKill();

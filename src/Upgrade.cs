@@ -60,6 +60,7 @@ public class Upgrade : MonoBehaviour
             ObscuredPrefs.SetInt(upgradeName, lv);
             UpdateText();
             C_Select.instance.CheckUpgrade();
+            C_Select.instance.SetBulletAttack();
         }
     }
 

@@ -41,6 +41,13 @@ public class StartAndSelectTests : GameTest
         Assert.Equal(2f, stores[0].portrait.transform.localScale.x);
 
         // Normal bullets now carry the saved level: one on the centre target scores 3.
+        Assert.Equal(3, ScoreOfOneNormalBullet());
+    }
+
+    /// <summary>From the select screen into a game: what one normal bullet on the centre target scores.</summary>
+    static int ScoreOfOneNormalBullet()
+    {
+        C_Data.instance.Tutorial = false;
         Press("UI_Select.B_START");
         Wait(0.1f);
         C_Enemy.instance.StopMakeEnemy();
@@ -50,7 +57,7 @@ public class StartAndSelectTests : GameTest
         BulletPools.instance.normalPool.TryGetNextObject(new Vector3(0, 2, 0), Quaternion.Euler(0, 0, 180), out bullet);
         bullet.GetComponent<IBullet>().Move();
         Wait(0.5f);
-        Assert.Equal(3, C_Game.instance.Count);
+        return C_Game.instance.Count;
     }
 
     [Fact]
@@ -69,6 +76,8 @@ public class StartAndSelectTests : GameTest
         Press("Upgrade#1.B_UPGRADE");
         Assert.Equal(50, (int)C_Data.instance.Coin);
         Assert.Equal(2, rows[0].lv);
+        // The bought level reaches the bullets at once, without the select screen loading again.
+        Assert.Equal(2, ScoreOfOneNormalBullet());
     }
 
     [Fact]

@@ -173,6 +173,21 @@ public class ShootingJobTests : LaterTest
     }
 
     [Fact]
+    public void KnockbackKill_PooledEnemyTakesKnockbackDamageAgainWhenReused()
+    {
+        ToGame();
+        ToShooting();
+        GameObject e = Place(3, -2.5f)[0];
+        Fire(BulletPools.instance.knockbackPool, 3, -5, 0);
+        Wait(0.6f);
+        Assert.False(e.activeSelf); // 2 damage against at most 1.2 hp
+        Assert.Same(e, Place(3, -2.5f)[0]);
+        Fire(BulletPools.instance.knockbackPool, 3, -5, 0);
+        Wait(0.6f);
+        Assert.False(e.activeSelf);
+    }
+
+    [Fact]
     public void Pattern_MarkPausesMusicSpawnsAPatternThenNormalAgain()
     {
         ToGame();

@@ -192,7 +192,7 @@ public class ShootingJobTests : LaterTest
     {
         ToGame();
         ToShooting(spawn: true);
-        UI.holeCollider.enabled = false; // the run goes on while enemies fly off
+        ((CircleCollider2D)UI.holeCollider).radius = 100; // the run goes on while enemies fly off
         UnityEngine.Random.InitState(2); // the pattern roll: BIG
         Game.Count = 101;
         Assert.True(UI.mark.activeSelf);
@@ -232,9 +232,11 @@ public class ShootingJobTests : LaterTest
         Assert.Equal(0, Game.SplashNumber);
         Assert.False(UI.gameOverPopup.activeSelf);
 
+        List<GameObject> left = Place(2, 2, -2, -2);
         Escape(1);
         Wait(0.7f);
         Assert.True(UI.gameOverPopup.activeSelf);
+        Assert.All(left, e => Assert.False(e.activeSelf)); // they leave the disabled hole
         Assert.Equal(new[] { "42", "42", "7" }, new[] { UI.gameOverScore.text, UI.gameOverBestScore.text, UI.gameOverCoin.text });
         Assert.Equal(42, ObscuredPrefs.GetInt("BestCount", 0));
         Assert.Equal(42, GameService.scores[Value.LEADERBOARD_ID]);
@@ -407,8 +409,13 @@ public class ServiceAndEffectJobTests : LaterTest
         Assert.Equal(1, Advertising.rewardedRequests);
         Assert.False(UI.ShowAdButton.activeSelf);
         Assert.True(UI.doubleText.activeSelf);
+        // The buttons stay locked while the coins fly: home is refused until they have landed.
+        Press("UI_Game.B_HOME");
+        Assert.Equal("04. Game", Engine.sceneName);
         Wait(0.6f);
         Assert.Equal(coins + 40, (int)C_Data.instance.Coin);
+        Press("UI_Game.B_HOME");
+        Assert.Equal("02. Lobby", Engine.sceneName);
     }
 
     [Fact]

@@ -18,6 +18,7 @@ namespace Payments
 
         public static void Purchase(string id, Action<bool> onResult)
         {
+            Console.WriteLine("Billing: purchase " + id + " -> " + (answerPaid ? "paid" : "unpaid"));
             onResult(answerPaid);
         }
     }

@@ -42,7 +42,7 @@ public static class Program
                 case "press": Press(w[1]); break;
                 case "touch": Finger(TouchPhase.Began, w); break;
                 case "drag": Finger(TouchPhase.Moved, w); break;
-                case "lift": Finger(TouchPhase.Ended, w); break;
+                case "lift": Lift(w); break;
                 case "stick": Stick(new Vector2(Number(w[1]), Number(w[2]))); break;
                 case "key":
                     Input.PressKey((KeyCode)System.Enum.Parse(typeof(KeyCode), w[1]));
@@ -79,19 +79,39 @@ public static class Program
         Engine.Step();
     }
 
-    /// <summary>The joystick dragged to a screen point.</summary>
+    /// <summary>The joystick held since the gesture's first `stick`, until `lift`.</summary>
+    static UI_JoyStick held;
+
+    /// <summary>The joystick touched at a screen point: the first of a gesture presses, later ones drag.</summary>
     static void Stick(Vector2 at)
     {
         UI_JoyStick stick = UnityEngine.Object.FindObjectOfType<UI_JoyStick>();
         if (stick == null)
             throw new ArgumentException("no joystick on screen");
-        stick.OnDrag(new PointerEventData { position = at });
+        if (held != stick)
+            stick.OnPointerDown(new PointerEventData { position = at });
+        else
+            stick.OnDrag(new PointerEventData { position = at });
+        held = stick;
+        Engine.Step();
+    }
+
+    /// <summary>Releases the held joystick, else lifts the finger.</summary>
+    static void Lift(string[] w)
+    {
+        if (held == null)
+        {
+            Finger(TouchPhase.Ended, w);
+            return;
+        }
+        held.OnPointerUp(new PointerEventData { position = Input.mousePosition });
+        held = null;
         Engine.Step();
     }
 
     /// <summary>
     /// "Type.Method" or "Type#k.Method" (the k-th active one, from 1): a button press, that is a
-    /// public method of a component on screen.
+    /// public method of a component on screen, whose button (Scenes.buttons) is on screen.
     /// </summary>
     public static void Press(string what)
     {
@@ -108,14 +128,24 @@ public static class Program
         MethodInfo m = found[k - 1].GetType().GetMethod(parts[1], BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
         if (m == null)
             throw new ArgumentException(kind[0] + " has no button " + parts[1]);
+        Func<Component, GameObject[]> sits;
+        if (Scenes.buttons.TryGetValue(kind[0] + "." + parts[1], out sits) && !sits(found[k - 1]).Any(o => o.activeInHierarchy))
+            throw new ArgumentException(kind[0] + "." + parts[1] + " is hidden");
         m.Invoke(found[k - 1], null);
         Engine.Step();
     }
 
-    /// <summary>The screen as text: the scene, texts, filled bars and the active objects.</summary>
+    static AudioSource heardFrom;
+    static int heard;
+
+    /// <summary>
+    /// The screen as text: the scene, texts, filled bars, the active objects, the music, the
+    /// effect sounds played since the last show and the sprites shown.
+    /// </summary>
     public static string Show()
     {
         List<string> lines = new List<string> { "scene: " + Engine.sceneName };
+        List<string> sprites = new List<string>();
         List<GameObject> active = Engine.SceneObjects().Where(o => o.activeInHierarchy).ToList();
         foreach (GameObject o in active)
         {
@@ -125,11 +155,31 @@ public static class Program
             TextMesh mesh = o.GetComponent<TextMesh>();
             if (mesh != null && !string.IsNullOrEmpty(mesh.text))
                 lines.Add("text " + o.name + ": " + mesh.text.Replace("\n", " "));
+            Image image = o.GetComponent<Image>();
+            SpriteRenderer sr = o.GetComponent<SpriteRenderer>();
+            foreach (Sprite sprite in new[] { image == null ? null : image.sprite, sr == null ? null : sr.sprite })
+            {
+                if (sprite != null)
+                    sprites.Add(o.name + "=" + sprite.name);
+            }
         }
         foreach (Image bar in Scenes.filled.Where(b => b != null && b.gameObject.activeInHierarchy))
             lines.Add("fill " + bar.name + ": " + bar.fillAmount.ToString("F2", CultureInfo.InvariantCulture));
-        lines.Add("objects: " + string.Join(", ", active.GroupBy(o => o.name).OrderBy(g => g.Key)
-            .Select(g => g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key)));
+        lines.Add("objects: " + Counted(active.Select(o => o.name)));
+        AudioSource music = C_Sound.instance.musicSource, effects = C_Sound.instance.audioSource;
+        lines.Add("music: " + (music.clip == null ? "none" : music.clip.name) + ", " + (!music.isPlaying ? "stopped" : music.paused ? "paused" : "playing"));
+        if (heardFrom != effects)
+            heard = 0;
+        lines.Add("sounds: " + Counted(effects.played.Skip(heard).Select(c => c.name)));
+        heardFrom = effects;
+        heard = effects.played.Count;
+        lines.Add("sprites: " + Counted(sprites));
         return string.Join(Environment.NewLine, lines);
+    }
+
+    /// <summary>Names grouped, each once with its count: "a x2, b".</summary>
+    static string Counted(IEnumerable<string> names)
+    {
+        return string.Join(", ", names.GroupBy(n => n).OrderBy(g => g.Key).Select(g => g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key));
     }
 }

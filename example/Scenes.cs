@@ -16,6 +16,27 @@ public static class Scenes
     /// <summary>Images shown as filled bars (show prints their fill).</summary>
     public static readonly List<Image> filled = new List<Image>();
 
+    /// <summary>
+    /// "Type.Method" -> the objects that button sits on: it can be pressed only while one of them
+    /// is on screen. A method not listed is on screen with its component.
+    /// </summary>
+    public static readonly Dictionary<string, Func<Component, GameObject[]>> buttons = new Dictionary<string, Func<Component, GameObject[]>>
+    {
+        { "UI_Game.B_TutorialButton", c => new[] { ((UI_Game)c).tutorialButton, ((UI_Game)c).tutorialRealButton } },
+        { "UI_Game.B_AD", c => new[] { ((UI_Game)c).ShowAdButton } },
+        { "UI_Game.B_CREDIT_CLOSE", c => new[] { ((UI_Game)c).creditPopup } },
+        { "Upgrade.B_UPGRADE", c => new[] { ((Upgrade)c).upgradeButton } },
+        { "Store.B_BUY", c => new[] { ((Store)c).buyButton } },
+    };
+
+    static Scenes()
+    {
+        foreach (string pause in new[] { "B_RESUME", "B_SOUND", "B_MUSIC", "B_CREDIT" })
+            buttons["UI_Game." + pause] = c => new[] { ((UI_Game)c).pausePopup };
+        foreach (string both in new[] { "B_HOME", "B_RETRY", "B_RATEUS", "B_LEADERBOARD", "B_ACHIVEMENT" })
+            buttons["UI_Game." + both] = c => new[] { ((UI_Game)c).pausePopup, ((UI_Game)c).gameOverPopup };
+    }
+
     public static void Register()
     {
         Engine.RegisterScene("01. Main", BuildMain);
@@ -93,6 +114,7 @@ public static class Scenes
     {
         GameObject p = Prefab(name);
         p.AddComponent<ParticleSystem>();
+        p.AddComponent<MeshScript>().myMesh = p.AddComponent<MeshRenderer>();
         p.AddComponent<DeActiveSelf>().time = 0.5f;
         return p;
     }
@@ -155,7 +177,15 @@ public static class Scenes
         MakeCamera();
         GameObject lobby = Make("UI_Lobby", null, 0, 0);
         lobby.AddComponent<UI_Lobby>();
-        Make("startText", lobby, 0, 0).AddComponent<Text>().text = "TOUCH TO START";
+        GameObject light = Make("backLight", lobby, 0, 4);
+        light.AddComponent<SpriteRenderer>().sprite = new Sprite("backLight");
+        light.AddComponent<BackLight>();
+        Make("title", lobby, 0, 4).AddComponent<Image>().sprite = new Sprite("title");
+        GameObject start = Make("startText", lobby, 0, -6);
+        start.AddComponent<Text>().text = "TOUCH TO START";
+        FadeIn fade = start.AddComponent<FadeIn>();
+        fade.isText = true;
+        fade.time = 1f;
     }
 
     // ---- 03. Select ----
@@ -265,7 +295,13 @@ public static class Scenes
         ui.tutorialCircle.AddComponent<ScalePyoing>();
         ui.tutorialRealButton = Make("tutorialRealButton", canvas, 0, 0);
         ui.tutorialRealButton.AddComponent<Image>();
-        ui.tutorialTextMesh = Make("tutorialTextMesh", canvas, 0, 0).AddComponent<TextMesh>();
+        // The caption is the text of tutorialText, the PLAY / NEXT label sits on the button.
+        ui.tutorialText = Make("tutorialText", canvas, 0, 0);
+        GameObject caption = Make("tutorialTextMesh", ui.tutorialText, 0, 0);
+        ui.tutorialTextMesh = caption.AddComponent<TextMesh>();
+        caption.AddComponent<MeshRenderer>();
+        caption.AddComponent<TextMeshScript>().myTextMesh = ui.tutorialTextMesh;
+        ui.tutorialTextObject = Make("tutorialTextObject", ui.tutorialRealButton, 0, 0).AddComponent<Text>();
         ui.attackedSprite = Sprites("attacked", 2);
         Fill(ui);
         ui.doubleText.AddComponent<Text>().text = "x2";
@@ -275,10 +311,13 @@ public static class Scenes
         {
             popup.SetActive(false);
         }
-        // The ad button and the result texts sit on the game over popup.
+        // The ad button and the result texts sit on the game over popup, the sound and music
+        // icons on the pause popup.
         foreach (Component c in new Component[] { ui.ShowAdButton.transform, ui.gameOverCoin, ui.gameOverScore, ui.gameOverBestScore })
             c.transform.SetParent(ui.gameOverPopup.transform, false);
         ui.doubleText.transform.SetParent(ui.gameOverPopup.transform, false);
+        ui.sound.transform.SetParent(ui.pausePopup.transform, false);
+        ui.music.transform.SetParent(ui.pausePopup.transform, false);
         return ui;
     }
 

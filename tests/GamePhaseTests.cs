@@ -17,9 +17,15 @@ public class GamePhaseTests : GameTest
         ToGame(tutorial: true);
         Assert.Equal("SWIPE SCREEN", UI_Game.instance.tutorialTextMesh.text);
         Assert.Equal(1, C_Game.instance.SplashNumber);
+        // The first swipe shows the tutorial button.
+        Program.Command("touch 540 300");
+        Program.Command("drag 800 600");
+        Program.Command("lift");
         Tap(2f);
         // Step 1 points at the first red enemy and pauses.
         Assert.Equal("AVOID\nRED ENEMY", UI_Game.instance.tutorialTextMesh.text);
+        Assert.True(UI_Game.instance.tutorialTextMesh.gameObject.activeInHierarchy);
+        Assert.Equal("ui", UI_Game.instance.tutorialTextMesh.GetComponent<MeshRenderer>().sortingLayerName);
         Assert.Equal(0f, Time.timeScale);
         Tap(3f);
         Tap(1f);

@@ -73,7 +73,7 @@ public class StartAndSelectTests : GameTest
         // Every row is refreshed: none is affordable with 50 coins now.
         Assert.All(rows, r => Assert.False(r.upgradeButton.activeSelf));
 
-        Press("Upgrade#1.B_UPGRADE");
+        rows[0].B_UPGRADE(); // its button is hidden; the row's own check refuses too
         Assert.Equal(50, (int)C_Data.instance.Coin);
         Assert.Equal(2, rows[0].lv);
         // The bought level reaches the bullets at once, without the select screen loading again.

@@ -272,8 +272,11 @@ public class ControlJobTests : LaterTest
         Finger(TouchPhase.Ended, -5, 0);
 
         float z = center.eulerAngles.z;
-        Program.Command("stick 700 400"); // up-right of the stick's centre (540, 300): 58 degrees clockwise
-        Assert.InRange(Turn(z, center.eulerAngles.z), -58.5f, -57.5f);
+        Program.Command("stick 700 400"); // the press, up-right of the stick's centre (540, 300), turns nothing
+        Assert.Equal(z, center.eulerAngles.z);
+        Program.Command("stick 540 500"); // dragged straight up: 58 degrees back anticlockwise
+        Program.Command("lift");
+        Assert.InRange(Turn(z, center.eulerAngles.z), 57.5f, 58.5f);
 
         z = center.eulerAngles.z;
         Press("UI_Game.B_LEFT");
@@ -301,6 +304,7 @@ public class ControlJobTests : LaterTest
         Assert.False(UI.pausePopup.activeSelf);
         Assert.True(Game.Time < left - 0.9f);
 
+        Press("UI_Game.B_PAUSE");
         Press("UI_Game.B_CREDIT");
         Assert.True(UI.creditPopup.activeSelf);
         Press("UI_Game.B_CREDIT_CLOSE");
@@ -332,6 +336,7 @@ public class ControlJobTests : LaterTest
         run = Game;
         run.inGameCoinCount = 30;
         Assert.True(FieldObjects() > 0);
+        Press("UI_Game.B_PAUSE");
         Press("UI_Game.B_HOME");
         Assert.Equal("02. Lobby", Engine.sceneName);
         Assert.Equal(0, FieldObjects());
@@ -343,6 +348,7 @@ public class ControlJobTests : LaterTest
     {
         ToGame();
         Assert.True(C_Sound.instance.musicSource.isPlaying);
+        Press("UI_Game.B_PAUSE");
         Press("UI_Game.B_SOUND");
         Press("UI_Game.B_MUSIC");
         Assert.False(ObscuredPrefs.GetBool("Sound", true));
@@ -392,6 +398,7 @@ public class ServiceAndEffectJobTests : LaterTest
     public void RateUs_OpensTheStorePage()
     {
         ToGame();
+        Press("UI_Game.B_PAUSE");
         Assert.Contains("OpenURL: market://details?id=" + Value.MARKET_ANDROID_ID, Output(() => Press("UI_Game.B_RATEUS")));
     }
 
@@ -423,7 +430,9 @@ public class ServiceAndEffectJobTests : LaterTest
     {
         ToGame();
         ToShooting();
+        Press("UI_Game.B_PAUSE");
         Press("UI_Game.B_SOUND");
+        Press("UI_Game.B_RESUME");
         Game.Count = 77;
         Kill(); // 5 coins at stage 1
         Break();
@@ -440,33 +449,23 @@ public class ServiceAndEffectJobTests : LaterTest
     }
 
     [Fact]
-    public void EffectComponents_FadeRotateSortTextFollowPopHidePullPoison()
+    public void EffectComponents_FadeRotateSortFollowPopHidePullPoison()
     {
+        // The lobby's start text fades in over 1 s; the light behind the title turns a degree a second.
+        Wait(0.5f);
+        Text start = Engine.SceneObjects().Find(o => o.name == "startText").GetComponent<Text>();
+        Assert.InRange(start.color.a, 0.3f, 0.7f);
+        Wait(0.6f);
+        Assert.Equal(1f, start.color.a, 3);
+        Assert.InRange(Engine.SceneObjects().Find(o => o.name == "backLight").transform.eulerAngles.z, 0.9f, 1.2f);
+
         ToGame();
         Vector3 u = Game.unit.transform.position, cam = Game.cam.transform.position;
         Assert.True(Vector3.Distance(new Vector3(u.x / 5, u.y / 10, -10), cam) < 1e-4f, "camera follows the unit, scaled");
-
-        GameObject a = new GameObject("fx"), b = new GameObject("mesh");
-        a.SetActive(false);
-        b.SetActive(false);
-        Text text = a.AddComponent<Text>();
-        FadeIn fade = a.AddComponent<FadeIn>();
-        fade.isText = true;
-        fade.time = 0.5f;
-        fade.maxFade = 0.8f;
-        a.AddComponent<BackLight>();
-        MeshRenderer rend = a.AddComponent<MeshRenderer>();
-        MeshScript mesh = a.AddComponent<MeshScript>();
-        mesh.myMesh = rend;
-        MeshRenderer textRend = b.AddComponent<MeshRenderer>();
-        TextMeshScript tms = b.AddComponent<TextMeshScript>();
-        tms.myTextMesh = b.AddComponent<TextMesh>();
-        tms.SortingOrder = 3;
-        a.SetActive(true);
-        b.SetActive(true);
-        Assert.Equal(0f, text.color.a);
-        tms.SetText("5");
-        Assert.Equal("-5", tms.myTextMesh.text);
+        ToShooting();
+        Kill();
+        MeshRenderer particle = Engine.SceneObjects().Find(o => o.name == "EnemyParticle(Clone)").GetComponent<MeshRenderer>();
+        Assert.Equal(new object[] { "particle", 10 }, new object[] { particle.sortingLayerName, particle.sortingOrder });
 
         // ScalePyoing pops on unscaled time while the tutorial pauses; DeActiveSelf hides bombEffect after 0.5 s.
         Transform circle = UI.tutorialCircle.transform;
@@ -483,9 +482,6 @@ public class ServiceAndEffectJobTests : LaterTest
 
         Wait(0.2f);
         Assert.False(UI.bombEffect.activeSelf);
-        Assert.Equal(0.8f, text.color.a, 3);
-        Assert.InRange(a.transform.eulerAngles.z, 0.4f, 0.7f); // one degree a second
-        Assert.Equal(new object[] { "particle", 10, "ui", 3 }, new object[] { rend.sortingLayerName, rend.sortingOrder, textRend.sortingLayerName, textRend.sortingOrder });
 
         // BlackHoleEffect pulls the parent of what enters; far from the field.
         GameObject hole = new GameObject("blackHole"), prey = new GameObject("prey"), body = new GameObject("body");
@@ -518,11 +514,11 @@ public class RuleTests : LaterTest
     public void SoundOff_SilencesEffects_MusicOff_NextPhaseStartsNoMusic()
     {
         ToGame();
+        Press("UI_Game.B_PAUSE");
         Press("UI_Game.B_SOUND");
         Press("UI_Game.B_MUSIC");
         string track = C_Sound.instance.musicSource.clip.name;
         int played = C_Sound.instance.audioSource.played.Count;
-        Press("UI_Game.B_PAUSE");
         Press("UI_Game.B_RESUME");
         ToShooting(); // stage-change sound and in-game music are due
         Assert.Equal(played, C_Sound.instance.audioSource.played.Count);
@@ -600,6 +596,18 @@ public class RuleTests : LaterTest
         Wait(0.1f);
         Assert.Equal("02. Lobby", Engine.sceneName);
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void Press_RefusesAButtonWhoseObjectIsHidden_PressesItOnceShown()
+    {
+        ToGame();
+        ToShooting();
+        Assert.Contains("UI_Game.B_AD is hidden", Output(() => Program.Command("press UI_Game.B_AD")));
+        Assert.Equal(0, Advertising.rewardedRequests);
+        Break();
+        Press("UI_Game.B_AD");
+        Assert.Equal(1, Advertising.rewardedRequests);
     }
 
     [Fact]

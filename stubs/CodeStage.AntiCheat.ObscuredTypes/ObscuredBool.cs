@@ -14,10 +14,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         {
             return o.value;
         }
-
-        public override string ToString()
-        {
-            return value.ToString();
-        }
     }
 }

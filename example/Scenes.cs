@@ -105,7 +105,7 @@ public static class Scenes
         EZObjectPool pool = Make(name, root, 0, 0).AddComponent<EZObjectPool>();
         pool.template = template;
         pool.poolSize = size;
-        // The spawn loops never yield on a miss, so every pool grows instead.
+        // A pool grows when every clone is out, so no spawn waits for a free one.
         pool.autoResize = true;
         return pool;
     }

@@ -67,8 +67,8 @@ public class C_Enemy : MonoBehaviour
             {
                 if (C_Game.instance.gameEnum == Enum.GAME.AVOID)
                 {
-                    // When the pool has no free object nothing is added and no wait is reached, so
-                    // the loop retries without yielding until one frees up.
+                    // When the pool has no free object nothing is added, and the loop tries again
+                    // on the next frame.
                     if (EnemyPool.instance.GetPool().TryGetNextObject(this.gameObject.transform.position, this.gameObject.transform.rotation, out enemy))
                     {
                         // 몹 리스트에 소환된 몹 추가
@@ -105,6 +105,10 @@ public class C_Enemy : MonoBehaviour
                         // WaitForSeconds uses scaled time, so with timeScale at 0 spawning stays
                         // paused.
                         yield return new WaitForSeconds(responTime);
+                    }
+                    else
+                    {
+                        yield return null;
                     }
                 }
                 else if (C_Game.instance.gameEnum == Enum.GAME.SHOOTING)
@@ -150,6 +154,10 @@ public class C_Enemy : MonoBehaviour
                             // spawns.
                             enemy.GetComponent<IEnemy>().Move(pattern);
                             yield return new WaitForSeconds(responTime);
+                        }
+                        else
+                        {
+                            yield return null;
                         }
                     }
                     else

@@ -48,9 +48,13 @@ public class C_Enemy_Select : MonoBehaviour
                     enemy.GetComponent<IEnemy>().Move(Enum.PATTERN.SELECT);
                 }
 
-                // Spawns at half the base interval; the wait is reached only when the pool returns
-                // an object, otherwise the loop retries without yielding.
+                // Spawns at half the base interval; when the pool has no free object the loop
+                // tries again on the next frame.
                 yield return new WaitForSeconds(Value.MAKE_ENEMY_TIME/2);
+            }
+            else
+            {
+                yield return null;
             }
         }
     }

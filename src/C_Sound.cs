@@ -165,8 +165,9 @@ public class C_Sound : MonoBehaviour
 
     private void PlayMusic(AudioClip ac, bool delay = false)
     {
-        // Asking for the clip already assigned does nothing, so a running track is not restarted.
-        if (C_Data.instance.Music && C_Scene.instance.scene != Enum.SCENE.LOADING && musicSource.clip!=ac)
+        // Asking for the track already playing does nothing, so a running track is not restarted;
+        // a stopped one starts again.
+        if (C_Data.instance.Music && C_Scene.instance.scene != Enum.SCENE.LOADING && (musicSource.clip!=ac || !musicSource.isPlaying))
         {
             musicSource.clip = ac;
             if (delay)

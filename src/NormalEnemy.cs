@@ -581,7 +581,7 @@ public class NormalEnemy : MonoBehaviour, IEnemy
                         if (C_Game.instance.equipItemList.Count > 0)
                         {
                             //부서지는 부속품 파티클
-                            if (EnemyPool.instance.breakSubUnitPool.TryGetNextObject(this.gameObject.transform.position, new Quaternion(0, 0, 0, 0), out breakParticle))
+                            if (EnemyPool.instance.breakSubUnitPool.TryGetNextObject(this.gameObject.transform.position, Quaternion.identity, out breakParticle))
                             {
                                 
                                 breakParticle.transform.DOMove(C_Game.instance.equipItemList[0].transform.GetChild(0).position, 0.3f).OnComplete(()=> {
@@ -705,7 +705,7 @@ public class NormalEnemy : MonoBehaviour, IEnemy
             {
                 C_Particle.instance.MakeParticle(index, this.gameObject.transform.position);
                 // Restores the base speed for the next use from the pool.
-                this.speed = 1.2f;
+                this.speed = 1.1f;
                 this.body.transform.DOKill();
                 StopAllCoroutines();
                 if (C_Game.instance != null)

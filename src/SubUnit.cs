@@ -14,15 +14,20 @@ public abstract class SubUnit : MonoBehaviour
     private Coroutine shootCoroutine;
 
     public SpriteRenderer effect;
+    private bool scaled;
 
     private void OnEnable()
     {
         //위치 초기값 지정
         if (C_Scene.instance.scene == Enum.SCENE.GAME)
         {
-            // In the game scene the inspector position is multiplied by WORLD_SCALE each time the
-            // unit is enabled, so re-enabling without a reset scales it again.
-            transform.position = new Vector3(transform.position.x * Value.WORLD_SCALE, transform.position.y * Value.WORLD_SCALE, 1);
+            // In the game scene the inspector position is multiplied by WORLD_SCALE the first time
+            // the unit is enabled; a later enable keeps the scaled position.
+            if (!scaled)
+            {
+                transform.position = new Vector3(transform.position.x * Value.WORLD_SCALE, transform.position.y * Value.WORLD_SCALE, 1);
+                scaled = true;
+            }
         }
 
         else

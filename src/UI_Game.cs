@@ -16,7 +16,7 @@ public class UI_Game : MonoBehaviour
     /// One cached wait is reused for every Escape press, so holding the key repeats the action
     /// about ten times a second instead of once per frame.
     /// </summary>
-    private WaitForSeconds ws = new WaitForSeconds (0.1f);
+    private WaitForSecondsRealtime ws = new WaitForSecondsRealtime (0.1f);
 
     public Enum.BUTTON buttonState = Enum.BUTTON.NotTouch;
 

@@ -54,9 +54,12 @@ public class GamePhaseTests : GameTest
         Assert.True(C_Game.instance.itemList.Count > 0);
         NormalEnemy red = C_Game.instance.enemyList.Last().GetComponent<NormalEnemy>();
         Assert.Equal("avoid", red.body.GetComponent<SpriteRenderer>().sprite.name);
-        Wait(10f);
+        Fill(EnemyPool.instance.GetPool()); // no free enemy: spawning waits in both phases
+        C_Game.instance.enemyList.Clear(); // the cleared ones, now taken far off
+        Assert.True(Runs(10f));
         Assert.Equal(Enum.GAME.SHOOTING, C_Game.instance.gameEnum);
         Assert.Equal(1, C_Game.instance.Stage);
+        Assert.True(Runs(2f));
     }
 
     [Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using Ads;
+using EZObjectPools;
 using GameServices;
 using Payments;
 using UnityEngine;
@@ -40,6 +42,23 @@ public abstract class GameTest : IDisposable
     }
 
     protected static void Wait(float seconds) { Engine.Run(seconds); }
+
+    /// <summary>
+    /// Enemies cleared (a frame with time held sends their exits, the spawners' waits unmoved), then
+    /// every clone of an enemy pool that no longer grows taken, far off the field.
+    /// </summary>
+    protected static void Fill(EZObjectPool pool)
+    {
+        EnemyPool.instance.Clear();
+        Time.timeScale = 0;
+        Engine.Step();
+        Time.timeScale = 1;
+        pool.autoResize = false;
+        while (pool.TryGetNextObject(new Vector3(-50, -50, 0), Quaternion.identity)) { }
+    }
+
+    /// <summary>Frames run on another thread; false when they haven't ended in 10 s (a hang).</summary>
+    protected static bool Runs(float seconds) { return Task.Run(() => Wait(seconds)).Wait(10000); }
 
     protected static void Press(string button) { Program.Press(button); }
 

@@ -110,6 +110,14 @@ public class StartAndSelectTests : GameTest
         Assert.All(listed, e => Assert.True(e.activeSelf));
         Assert.True(listed.Count < made);
         Assert.True(C_Particle.instance.particlePools[0].transform.childCount > 0);
+
+        // With no free enemy the spawner waits a frame at a time, and takes the next one freed at once.
+        EZObjectPools.EZObjectPool pool = EnemyPool.instance.GetSelectPool();
+        Fill(pool);
+        Assert.True(Runs(2f));
+        pool.transform.GetChild(0).gameObject.SetActive(false);
+        Engine.Step();
+        Assert.True(pool.transform.GetChild(0).position.y > 9); // at the spawner
     }
 
     [Fact]

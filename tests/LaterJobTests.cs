@@ -105,6 +105,14 @@ public abstract class LaterTest : GameTest
         return C_Sound.instance.audioSource.played.Count(c => c.name == clip);
     }
 
+    /// <summary>A button of the pause popup, paused and resumed around it.</summary>
+    protected static void Toggle(string button)
+    {
+        Press("UI_Game.B_PAUSE");
+        Press(button);
+        Press("UI_Game.B_RESUME");
+    }
+
     protected static void EscapeKey() { Program.Command("key Escape"); }
 
     protected static string Output(Action a)
@@ -363,6 +371,17 @@ public class ControlJobTests : LaterTest
         Assert.True(ObscuredPrefs.GetBool("Sound", false));
         Assert.Equal("onSprite", UI.sound.sprite.name);
         Assert.Equal("onSprite", UI.music.sprite.name);
+
+        // Off in shooting, on again in the next avoid: the next shooting starts its track again.
+        Press("UI_Game.B_RESUME");
+        ToShooting();
+        Toggle("UI_Game.B_MUSIC");
+        Game.Time = 10;
+        Wait(1f);
+        Toggle("UI_Game.B_MUSIC");
+        ToShooting();
+        Assert.Equal("inGame", C_Sound.instance.musicSource.clip.name);
+        Assert.True(C_Sound.instance.musicSource.isPlaying);
     }
 }
 
@@ -583,7 +602,10 @@ public class RuleTests : LaterTest
         EscapeKey();
         Assert.True(UI.pausePopup.activeSelf);
         Assert.Equal(0f, Time.timeScale);
-        Press("UI_Game.B_RESUME");
+        Wait(0.2f);
+        EscapeKey(); // the pause it opened closes with the next press
+        Assert.False(UI.pausePopup.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
         Wait(0.2f);
 
         Break();

@@ -234,6 +234,7 @@ namespace UnityEngine
         internal bool done;
         internal int yieldFrame;
         internal double waitUntil;
+        internal double realUntil;
         internal Coroutine waitFor;
     }
 
@@ -243,6 +244,14 @@ namespace UnityEngine
         internal float seconds;
 
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    /// <summary>Waits real (unscaled) time, so it runs on while Time.timeScale is 0.</summary>
+    public class WaitForSecondsRealtime : YieldInstruction
+    {
+        internal float seconds;
+
+        public WaitForSecondsRealtime(float time) { seconds = time; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
